@@ -1,0 +1,40 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+namespace xaCloseOffice.Tests
+{
+    public class ProgramTests
+    {
+        // ビルドされたプログラムを、利用者と同じようにmonoで、
+        // 指定のフォルダを作業ディレクトリとして実行する
+        static (int ExitCode, string Output) Run(string folder)
+        {
+            var startInfo = new ProcessStartInfo("mono")
+            {
+                WorkingDirectory = folder,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            startInfo.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "../../../../src/bin/Debug/net48/xaCloseOffice.exe"));
+            using (var process = Process.Start(startInfo))
+            {
+                string output = process.StandardOutput.ReadToEnd() + process.StandardError.ReadToEnd();
+                process.WaitForExit();
+                return (process.ExitCode, output);
+            }
+        }
+
+        [Fact]
+        public void NothingRunning_ExitsZeroAndPrintsNothing()
+        {
+            var folder = Directory.CreateTempSubdirectory().FullName;
+
+            var (exitCode, output) = Run(folder);
+
+            Assert.Equal(0, exitCode);
+            Assert.Equal("", output);
+        }
+    }
+}
