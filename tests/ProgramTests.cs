@@ -36,5 +36,22 @@ namespace xaCloseOffice.Tests
             Assert.Equal(0, exitCode);
             Assert.Equal("", output);
         }
+
+        [Theory]
+        [InlineData("Word.Application")]
+        [InlineData("Excel.Application")]
+        [InlineData("PowerPoint.Application")]
+        [InlineData("Outlook.Application")]
+        public void OneApplicationRunning_ClosesItsDocumentsWithoutSavingAndQuits(string progID)
+        {
+            var folder = Directory.CreateTempSubdirectory().FullName;
+            File.WriteAllLines(Path.Combine(folder, progID), new[] { "report", "memo" });
+
+            var (exitCode, output) = Run(folder);
+
+            Assert.Equal(0, exitCode);
+            Assert.Equal(progID + ": closed without saving report\n" + progID + ": closed without saving memo\n" + progID + ": quit\n", output);
+            Assert.False(File.Exists(Path.Combine(folder, progID)));
+        }
     }
 }
