@@ -55,7 +55,7 @@ namespace xaCloseOffice
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // Outlookアプリケーションの起動に失敗した場合
                 // 後処理がないので何もしない
@@ -93,7 +93,7 @@ namespace xaCloseOffice
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // Wordアプリケーションの起動に失敗した場合
                 // 後処理がないので何もしない
@@ -138,7 +138,7 @@ namespace xaCloseOffice
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // Excelアプリケーションの起動に失敗した場合
                 // 後処理がないので何もしない
@@ -173,7 +173,7 @@ namespace xaCloseOffice
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // Powerpointアプリケーションの起動に失敗した場合
                 // 後処理がないので何もしない
